@@ -6,6 +6,15 @@ public class LocalizationScript : MonoBehaviour {
     /// </summary>
     public static int LANGUAGE = 0;
 
+    /// <summary>
+    /// The order of every text pair: English first, then German.
+    /// </summary>
+    public enum Language
+    {
+        EN,
+        DE
+    }
+
     public enum ElementType
     {
         Texture,
