@@ -30,6 +30,21 @@ public class AnnouncementScript : MonoBehaviour
         RandomizeArray(randomAnnouncements);
     }
 
+    public void Update()
+    {
+        // While random announcements are allowed, the next one plays once its wait has passed.
+        if (randomOn)
+        {
+            timeSinceLastRandomAnnouncement += Time.deltaTime;
+            if (timeSinceLastRandomAnnouncement >= timeToWaitForNextRandomAnnouncement)
+            {
+                timeSinceLastRandomAnnouncement = 0;
+                StartCoroutine(playRandom());
+                resetRandomTime();
+            }
+        }
+    }
+
     private static void RandomizeArray(AudioClip[] original)
     {
         for (int i = original.Length - 1; i > 0; i--)
@@ -252,6 +267,7 @@ public class AnnouncementScript : MonoBehaviour
         {
             source.clip = randomAnnouncements[randomAnnouncementIndex];
             source.Play();
+            randomAnnouncementIndex = (randomAnnouncementIndex + 1) % randomAnnouncements.Length;
         }
     }
 

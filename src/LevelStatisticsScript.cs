@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 /**
  * Contains also the strategy to find out weather a level was successfull or not
  * */
@@ -147,6 +148,8 @@ public class LevelStatisticsScript : MonoBehaviour
 			LevelScoreScript levelScore = GameObject.Find ("ScoreObject").GetComponent<LevelScoreScript> ();
 			levelScore.setScore (survivedRobots);
 			levelScore.setRobotStatus (aliceSurvived, bobSurvived, clarcSurvived, dennisSurvived, ernestSurvived);
+			new LevelScoreObject (SceneManager.GetActiveScene ().name, scoreRobots).saveScoreData ();
+			coloringUISilluettes ();
 			//lamp changes depending if level could be succeeded or not
 			if (survivedRobots > 0) {
 				StartCoroutine(setLamp(true));
