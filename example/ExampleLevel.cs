@@ -50,7 +50,6 @@ public static class ExampleLevel
         GameObject.Find("Music").AddComponent<ConsecutiveLevelMusicScript>();
         new GameObject("Zentrale_Bildschirm").AddComponent<Animator>();
         new GameObject("LeaveCollisionObject").AddComponent<BoxCollider>().enabled = false;
-        new GameObject("DeadRobotsCounter").AddComponent<TextMesh>();
         LevelScoreScript score = new GameObject("ScoreObject").AddComponent<LevelScoreScript>();
         score.buildingIndex = 1;
         score.levelIndex = 1;
@@ -109,9 +108,10 @@ public static class ExampleLevel
         spawning.spawnDelays = new[] { 1f, 2f };
     }
 
-    /// <summary>The central display and the office monitor it reports to.</summary>
-    private static void BuildOffice()
+    /// <summary>The central display, its dead robots counter and the office monitor it reports to.</summary>
+    public static void BuildOffice()
     {
+        new GameObject("DeadRobotsCounter").AddComponent<TextMesh>();
         GameObject monitorObject = new GameObject("Bildschirm");
         BildschirmMitteScript monitor = monitorObject.AddComponent<BildschirmMitteScript>();
         monitor.silluettes = Child<Transform>(monitorObject, "Silluettes").gameObject;
@@ -128,10 +128,10 @@ public static class ExampleLevel
         display.savedRobotsText = Child<TextMesh>(displayObject, "SavedRobotsText");
         display.nextLevelText = Child<TextMesh>(displayObject, "NextLevelText");
         display.statusText = Child<TextMesh>(displayObject, "StatusText");
-        display.levelUnlocks = new[] { 0, 4, 6, 9, 12, 15, 18, 22 };
-        display.jobs = new[] { "Trainee", "Operator", "Senior Operator", "Supervisor", "Manager", "Director" };
-        display.jobsDE = new[] { "Praktikant", "Bediener", "Oberbediener", "Aufseher", "Leiter", "Direktor" };
-        display.unlockedThings = Children(displayObject, "Unlocked_", 8);
+        display.levelUnlocks = new[] { 0, 4, 6, 9, 12, 15, 18, 22, 26, 30, 36 };
+        display.jobs = new[] { "Trainee", "Operator", "Senior Operator", "Supervisor", "Manager", "Director", "Vice President", "Chief Executive" };
+        display.jobsDE = new[] { "Praktikant", "Bediener", "Oberbediener", "Aufseher", "Leiter", "Direktor", "Vizepräsident", "Geschäftsführer" };
+        display.unlockedThings = Children(displayObject, "Unlocked_", 10);
         display.bildschirmMitteScript = monitor;
     }
 
@@ -143,7 +143,8 @@ public static class ExampleLevel
         return icon;
     }
 
-    private static GameObject Robot(string name, GameObject explosion, GameObject ashes, GameObject crane)
+    /// <summary>A robot prefab: a root with a Rigidbody and the "Robotmovement" child that walks it.</summary>
+    public static GameObject Robot(string name, GameObject explosion, GameObject ashes, GameObject crane)
     {
         GameObject robot = Engine.Prefab(name);
         Rigidbody body = robot.AddComponent<Rigidbody>();

@@ -26,6 +26,12 @@ public abstract class EngineTest : IDisposable
 
     protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
+    protected static void PlayUntil(Func<bool> done)
+    {
+        for (int frame = 0; frame < 5000 && !done(); frame++) Engine.PlayFrames(1);
+        Assert.True(done());
+    }
+
     protected static void Press(KeyCode key)
     {
         Input.Press(key);

@@ -86,7 +86,7 @@ namespace UnityEngine
         {
             Time.frameCount++;
             Time.deltaTime = FrameSeconds * Time.timeScale;
-            time += FrameSeconds * (double)Time.timeScale;
+            time += 0.02 * Time.timeScale;
             foreach (MonoBehaviour behaviour in Behaviours())
             {
                 if (Live(behaviour) && !behaviour.started)
