@@ -176,6 +176,7 @@ public static class ExampleLevel
     {
         GameObject child = new GameObject(name);
         child.transform.SetParent(parent.transform);
+        child.transform.localPosition = new Vector3();
         return child.GetComponent<T>() ?? child.AddComponent<T>();
     }
 
