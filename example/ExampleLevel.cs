@@ -46,8 +46,9 @@ public static class ExampleLevel
         capsule.AddComponent<MainCapsuleScript>();
         new GameObject("Datenblatt").AddComponent<DatenblattScript>().key = KeyCode.Return;
 
-        new GameObject("Music").AddComponent<AudioSource>().clip = Clip("LevelMusic", 60);
-        GameObject.Find("Music").AddComponent<ConsecutiveLevelMusicScript>();
+        GameObject music = new GameObject("Music");
+        music.AddComponent<AudioSource>().clip = Clip("LevelMusic", 60);
+        music.AddComponent<ConsecutiveLevelMusicScript>();
         new GameObject("Zentrale_Bildschirm").AddComponent<Animator>();
         new GameObject("LeaveCollisionObject").AddComponent<BoxCollider>().enabled = false;
         LevelScoreScript score = new GameObject("ScoreObject").AddComponent<LevelScoreScript>();

@@ -26,6 +26,14 @@ public abstract class EngineTest : IDisposable
 
     protected static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
+    /// <summary>Loads the example's level and starts its scripts without playing it.</summary>
+    protected static void LoadExampleLevel()
+    {
+        ExampleLevel.Register();
+        UnityEngine.SceneManagement.SceneManager.LoadScene(ExampleLevel.Name);
+        Engine.PlayFrames(2);
+    }
+
     protected static void PlayUntil(Func<bool> done)
     {
         for (int frame = 0; frame < 5000 && !done(); frame++) Engine.PlayFrames(1);

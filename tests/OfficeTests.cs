@@ -39,12 +39,6 @@ public class OfficeTests : EngineTest
         return Find<AudioSource>("Announcer");
     }
 
-    private static void LoadLevelOnly()
-    {
-        SceneManager.LoadScene(ExampleLevel.Name);
-        Engine.PlayFrames(2);
-    }
-
     [Fact]
     public void CentralDisplayTotalsSavedRobotsAndSwitchesOnUnlocks()
     {
@@ -67,7 +61,7 @@ public class OfficeTests : EngineTest
     [Fact]
     public void CentralDisplayTextsAtTheItemBoundaryAndTheLastLevel()
     {
-        LoadLevelOnly();
+        LoadExampleLevel();
         PlayerPrefs.SetInt("1_0", 21);
         Display.updateScoreText(0);
         Assert.Equal("1 to unlock\nnext area.", Display.nextLevelText.text);
@@ -119,7 +113,7 @@ public class OfficeTests : EngineTest
     [Fact]
     public void OfficeMonitorResultTextsAndRatings()
     {
-        LoadLevelOnly();
+        LoadExampleLevel();
         BildschirmMitteScript monitor = Display.bildschirmMitteScript;
         monitor.levelDoneAndSetScreenStatus(false, false, false, 0, 0, 3);
         Assert.Contains(monitor.overallProgress.text, new[] { "Think of your career!", "Do not destroy the robots.", "Try again, please." });

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>The rules the jobs rest on: turns, splits, counting and keeping the best score.</summary>
@@ -37,9 +36,7 @@ public class RuleTests : EngineTest
     [Fact]
     public void FinishCountsEachRobotOnce()
     {
-        ExampleLevel.Register();
-        SceneManager.LoadScene(ExampleLevel.Name);
-        Engine.PlayFrames(2);
+        LoadExampleLevel();
         FinishScript finish = Find<FinishScript>("Finish");
         finish.IncreaseDead("Bob(Clone)");
         finish.IncreaseDead("Bob(Clone)");
@@ -54,9 +51,7 @@ public class RuleTests : EngineTest
     [Fact]
     public void LevelScoreKeepsTheBestUnlessNoRobotHasToSurvive()
     {
-        ExampleLevel.Register();
-        SceneManager.LoadScene(ExampleLevel.Name);
-        Engine.PlayFrames(2);
+        LoadExampleLevel();
         LevelScoreScript score = Find<LevelScoreScript>("ScoreObject");
         score.setScore(2);
         score.setRobotStatus(2, 2, 0, 0, 0);
