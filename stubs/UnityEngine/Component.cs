@@ -14,15 +14,9 @@ namespace UnityEngine
 
         public override string name { get { return owner.name; } set { owner.name = value; } }
 
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
-
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
 
-        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
-
-        public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
     }
 
     public class Behaviour : Component
