@@ -13,7 +13,7 @@ namespace UnityEngine
     public static class Engine
     {
         /// <summary>The real time one frame lasts, in seconds.</summary>
-        public const float FrameSeconds = 0.02f;
+        public const double FrameSeconds = 0.02;
         private const double Epsilon = 1e-9;
 
         private class Invocation { public MonoBehaviour owner; public string method; public double due; public float rate; }
@@ -85,8 +85,8 @@ namespace UnityEngine
         private static void Frame()
         {
             Time.frameCount++;
-            Time.deltaTime = FrameSeconds * Time.timeScale;
-            time += 0.02 * Time.timeScale;
+            Time.deltaTime = (float)(FrameSeconds * Time.timeScale);
+            time += FrameSeconds * Time.timeScale;
             foreach (MonoBehaviour behaviour in Behaviours())
             {
                 if (Live(behaviour) && !behaviour.started)
