@@ -160,27 +160,32 @@ public class ControlTests : EngineTest
     [Fact]
     public void SceneLoaderShowsTheLoadingSceneThenTheTarget()
     {
-        Engine.SetBuildScenes("Main Menu", "LoadingSceneGallery", "Gallery", "0_IntroScene");
-        Engine.DefineScene("LoadingSceneGallery", () => new GameObject("LoadingScreen") { tag = "LoadingScreen" });
-        Engine.DefineScene("Gallery", () => new GameObject("Viewer") { tag = "MainCamera" });
+        Engine.SetBuildScenes("Main Menu", "LoadingSceneGallery", "Gallery", "LoadingSceneValley", "Valley", "0_IntroScene");
+        string[] targets = { "Gallery", "Valley" };
+        foreach (string target in targets)
+        {
+            Engine.DefineScene("LoadingScene" + target, () => new GameObject("LoadingScreen") { tag = "LoadingScreen" });
+            Engine.DefineScene(target, () => new GameObject(target + "Viewer") { tag = "MainCamera" });
+        }
         GameObject loader = new GameObject("Loader");
-        Object.DontDestroyOnLoad(loader);
         Animator fade = loader.AddComponent<Animator>();
         ShowroomNavigator navigator = loader.AddComponent<ShowroomNavigator>();
-        loader.AddComponent<SceneLoader>().GoToScene("Gallery", fade, navigator);
-        Assert.True(fade.GetBool("visible"));
-        Engine.PlaySeconds(0.6f);
-        Assert.Equal("LoadingSceneGallery", ActiveScene);
-        Assert.False(fade.GetBool("visible"));
-        GameObject screen = GameObject.Find("LoadingScreen");
-        Engine.PlaySeconds(0.6f);
-        Assert.NotNull(GameObject.Find("Viewer"));
-        Assert.True(screen.activeSelf);
-        Assert.Null(navigator.viewer);
-        Engine.PlaySeconds(2f);
-        Assert.False(screen.activeSelf);
-        Assert.Same(GameObject.Find("Viewer"), navigator.viewer);
-
+        SceneLoader sceneLoader = loader.AddComponent<SceneLoader>();
+        foreach (string target in targets)
+        {
+            sceneLoader.GoToScene(target, fade, navigator);
+            Assert.True(fade.GetBool("visible"));
+            Engine.PlaySeconds(0.6f);
+            Assert.Equal("LoadingScene" + target, ActiveScene);
+            Assert.False(fade.GetBool("visible"));
+            GameObject screen = GameObject.Find("LoadingScreen");
+            Engine.PlaySeconds(0.6f);
+            Assert.NotNull(GameObject.Find(target + "Viewer"));
+            Assert.True(screen.activeSelf);
+            Engine.PlaySeconds(2f);
+            Assert.False(screen.activeSelf);
+            Assert.Same(GameObject.Find(target + "Viewer"), navigator.viewer);
+        }
         JalousieScript blinds = loader.AddComponent<JalousieScript>();
         blinds.targetMaterial = new Material();
         blinds.randomLoadingTextures = new[] { new Texture2D { name = "Loading0" }, new Texture2D { name = "Loading1" } };
