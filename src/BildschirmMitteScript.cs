@@ -204,10 +204,10 @@ public class BildschirmMitteScript : MonoBehaviour
 
         if (status)
         {
-            // Ending the level-end status shows the silhouettes now and stops the cycle.
+            // Ending the level-end status stops the cycle and shows the silhouettes now.
+            isNormalLevel = false;
             ShowSilluetes(true);
             CancelInvoke();
-            isNormalLevel = false;
         }
        
     }
@@ -336,6 +336,7 @@ public class BildschirmMitteScript : MonoBehaviour
         CancelInvoke();
         setIconAnimationBack();
         hideScreenItems();
+        isNormalLevel = false;
         ShowSilluetes(false);
     }
 

@@ -102,12 +102,26 @@ public class OfficeTests : EngineTest
         Assert.False(monitor.silluettes.activeSelf);
         Engine.PlaySeconds(2f);
         Assert.Equal("Robot Status", monitor.screenCation.text);
-        monitor.SetLevelEndStatus(true);
         monitor.resetScreen();
-        Engine.PlaySeconds(2f);
-        Assert.Equal("Robot Status", monitor.screenCation.text);
-        Assert.False(monitor.overallProgress.gameObject.activeSelf);
+        AssertRobotStatusStays(monitor);
         Assert.Equal("JobIcon_0", monitor.loopMaterialTextureJob.material.mainTexture.name);
+        monitor.levelDoneAndSetScreenStatus(false, false, false, 0, 1, 6);
+        Engine.PlaySeconds(2.1f);
+        Assert.True(monitor.silluettes.activeSelf);
+        monitor.SetLevelEndStatus(true);
+        AssertRobotStatusStays(monitor);
+    }
+
+    private static void AssertRobotStatusStays(BildschirmMitteScript monitor)
+    {
+        for (int check = 0; check < 2; check++)
+        {
+            Assert.Equal("Robot Status", monitor.screenCation.text);
+            Assert.True(monitor.silluettes.activeSelf);
+            Assert.False(monitor.robotStatus.gameObject.activeSelf);
+            Assert.False(monitor.overallProgress.gameObject.activeSelf);
+            Engine.PlaySeconds(4f);
+        }
     }
 
     [Fact]
