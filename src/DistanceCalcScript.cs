@@ -11,7 +11,7 @@ public static class DistanceCalcScript {
         var dLat = Mathf.Deg2Rad * (x2 - x1);
         var dLong = Mathf.Deg2Rad * (z2 - z1);
         var a = Mathf.Sin(dLat / 2) * Mathf.Sin(dLat / 2) +
-                Mathf.Sin(dLong / 2) * Mathf.Sin(dLong / 2) * Mathf.Cos(x1 * Mathf.Deg2Rad) * Mathf.Cos(z2 * Mathf.Deg2Rad);
+                Mathf.Sin(dLong / 2) * Mathf.Sin(dLong / 2) * Mathf.Cos(x1 * Mathf.Deg2Rad) * Mathf.Cos(x2 * Mathf.Deg2Rad);
         var c = 2 * Mathf.Asin(Mathf.Sqrt(a));
         float dist = maxInteractionRadius * c * 10;
         return dist;

@@ -133,5 +133,9 @@ public class PartsTests : EngineTest
         Assert.True(DistanceCalcScript.isHandInRange(hand, lever));
         lever.position = new Vector3(6, 0, 0);
         Assert.False(DistanceCalcScript.isHandInRange(hand, lever));
+        hand.position = new Vector3(0, 1, 80);
+        lever.position = new Vector3(0, 1, 89);
+        Assert.False(DistanceCalcScript.isHandInRange(hand, lever));
+        Assert.False(DistanceCalcScript.isHandInRange(lever, hand));
     }
 }
