@@ -15,7 +15,7 @@ public class DirectionRotatorScript : MonoBehaviour {
 	void Start () {
 
     clockwiseCog     = transform.FindChild ("Clockwise").gameObject;
-    anticlockwiseCog = transform.FindChild ("Anticlockwise").gameObject;
+    anticlockwiseCog = transform.FindChild ("Anticlockwise")?.gameObject;
 	}
 
   public void ButtonAction() {
@@ -75,7 +75,7 @@ public class DirectionRotatorScript : MonoBehaviour {
     // for 'A'.
     if (newRotation == 'C') {
       clockwiseCog.SetActive(true);
-      anticlockwiseCog.SetActive(false);
+      if (anticlockwiseCog != null) anticlockwiseCog.SetActive(false);
     } else {
         //if there is no anticlockwise cog, the game will crash. Instead it won't do anything (no cog will spin)
         if(anticlockwiseCog != null){

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -5,23 +7,41 @@ using Xunit;
 public class RuleTests : EngineTest
 {
     [Fact]
-    public void DirectionRotatorTurnsClockwiseAndAnticlockwise()
+    public void DirectionRotatorWithoutAnticlockwiseCogTurnsBothWays()
     {
-        DirectionRotatorScript rotator = new GameObject("Rotator").AddComponent<DirectionRotatorScript>();
-        foreach (string turn in new[] { "RD", "DL", "LU", "UR" })
+        TextWriter errorOutput = Console.Error;
+        StringWriter log = new StringWriter();
+        Console.SetError(log);
+        try
         {
-            rotator.SetNewDirection(turn[0]);
-            Assert.Equal(turn[1], rotator.GetNewDirection());
+            DirectionRotatorScript rotator = new GameObject("Rotator").AddComponent<DirectionRotatorScript>();
+            GameObject clockwise = ExampleLevel.Child<Transform>(rotator.gameObject, "Clockwise").gameObject;
+            Engine.PlayFrames(2);
+            Assert.True(clockwise.activeSelf);
+            foreach (string turn in new[] { "RD", "DL", "LU", "UR" })
+            {
+                rotator.SetNewDirection(turn[0]);
+                Assert.Equal(turn[1], rotator.GetNewDirection());
+            }
+            rotator.ButtonAction();
+            Engine.PlayFrames(1);
+            Assert.Equal('A', rotator.newRotation);
+            Assert.False(clockwise.activeSelf);
+            foreach (string turn in new[] { "RU", "UL", "LD", "DR" })
+            {
+                rotator.SetNewDirection(turn[0]);
+                Assert.Equal(turn[1], rotator.GetNewDirection());
+            }
+            rotator.ButtonAction();
+            Engine.PlayFrames(1);
+            Assert.Equal('C', rotator.newRotation);
+            Assert.True(clockwise.activeSelf);
+            Assert.Equal("", log.ToString());
         }
-        rotator.ButtonAction();
-        Assert.Equal('A', rotator.newRotation);
-        foreach (string turn in new[] { "RU", "UL", "LD", "DR" })
+        finally
         {
-            rotator.SetNewDirection(turn[0]);
-            Assert.Equal(turn[1], rotator.GetNewDirection());
+            Console.SetError(errorOutput);
         }
-        rotator.ButtonAction();
-        Assert.Equal('C', rotator.newRotation);
     }
 
     [Fact]
