@@ -53,16 +53,22 @@ public class DoorSetUpScript : MonoBehaviour {
             this.doorLeft.material = this.metalMaterials[colorIndex];
             this.doorRight.material = this.metalMaterials[colorIndex];
 
-            this.lampsOn.materials[0] = this.glassMaterials[colorIndex];
+            Material[] lamps = this.lampsOn.materials;
+            lamps[0] = this.glassMaterials[colorIndex];
+            this.lampsOn.materials = lamps;
             lampsOn.enabled = false;
         }
         else {
             if (!officeInteraction)
             {
-                this.leverBase.materials[0] = this.lightMaterials[colorIndex];
-                this.leverBase.materials[1] = this.stripeMaterials[colorIndex];
-                this.leverBase.materials[2] = this.darkMaterials[colorIndex];
-                this.lever.materials[1] = this.lightMaterials[colorIndex];
+                Material[] baseMaterials = this.leverBase.materials;
+                baseMaterials[0] = this.lightMaterials[colorIndex];
+                baseMaterials[1] = this.stripeMaterials[colorIndex];
+                baseMaterials[2] = this.darkMaterials[colorIndex];
+                this.leverBase.materials = baseMaterials;
+                Material[] leverMaterials = this.lever.materials;
+                leverMaterials[1] = this.lightMaterials[colorIndex];
+                this.lever.materials = leverMaterials;
                 this.leverParticles.startColor = this.mainColors[colorIndex];
             }
         }

@@ -61,17 +61,17 @@ public class PartsTests : EngineTest
     [Fact]
     public void DoorsAndLeversTakeTheirInteractionColour()
     {
-        DoorSetUpScript door = Door(true, 2), lever = Door(false, 0);
+        DoorSetUpScript door = Door(true, 0), lever = Door(false, 2);
         Engine.PlayFrames(1);
-        Assert.Same(door.darkMaterials[1], door.rahmen.material);
-        Assert.Same(door.metalMaterials[1], door.doorRight.material);
-        Assert.Same(door.glassMaterials[1], door.lampsOn.materials[0]);
+        Assert.Same(door.darkMaterials[0], door.rahmen.material);
+        Assert.Same(door.metalMaterials[0], door.doorRight.material);
+        Assert.Same(door.glassMaterials[0], door.lampsOn.materials[0]);
         Assert.False(door.lampsOn.enabled);
-        Assert.Equal(Color.green, door.interactionLight.color);
+        Assert.Equal(Color.red, door.interactionLight.color);
         Assert.True(door.interactionLight.enabled);
-        Assert.Same(lever.stripeMaterials[0], lever.leverBase.materials[1]);
-        Assert.Same(lever.lightMaterials[0], lever.lever.materials[1]);
-        Assert.Equal(Color.red, lever.leverParticles.startColor);
+        Assert.Equal(new[] { lever.lightMaterials[1], lever.stripeMaterials[1], lever.darkMaterials[1] }, lever.leverBase.materials);
+        Assert.Same(lever.lightMaterials[1], lever.lever.materials[1]);
+        Assert.Equal(Color.green, lever.leverParticles.startColor);
         door.setSelected(true);
         Assert.True(door.interactionLight.GetComponent<Animator>().GetBool("selected"));
         door.setLightEnabled(false);

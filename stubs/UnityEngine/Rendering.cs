@@ -32,9 +32,12 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material[] materials = { new Material() };
+        private Material[] ownMaterials = { new Material() };
 
-        public Material material { get { return materials[0]; } set { materials[0] = value; } }
+        /// <summary>As in the engine, a copy: a script sets an entry and assigns the array back.</summary>
+        public Material[] materials { get { return (Material[])ownMaterials.Clone(); } set { ownMaterials = (Material[])value.Clone(); } }
+
+        public Material material { get { return ownMaterials[0]; } set { ownMaterials[0] = value; } }
     }
 
     public class MeshRenderer : Renderer { }
