@@ -182,6 +182,7 @@ public class ControlTests : EngineTest
             Engine.PlaySeconds(0.6f);
             Assert.NotNull(GameObject.Find(target + "Viewer"));
             Assert.True(screen.activeSelf);
+            Assert.NotSame(GameObject.Find(target + "Viewer"), navigator.viewer);
             Engine.PlaySeconds(2f);
             Assert.False(screen.activeSelf);
             Assert.Same(GameObject.Find(target + "Viewer"), navigator.viewer);
