@@ -49,7 +49,7 @@ public class AnnouncementScript : MonoBehaviour
     {
         for (int i = original.Length - 1; i > 0; i--)
         {
-            int rnd = Random.Range(0, i);
+            int rnd = Random.Range(0, i + 1);
             var temp = original[i];
             original[i] = original[rnd];
             original[rnd] = temp;

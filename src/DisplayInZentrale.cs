@@ -180,9 +180,8 @@ public class DisplayInZentrale : MonoBehaviour {
 			nextLevelText.text = allUnlocked [LocalizationScript.LANGUAGE];
 		}
 		string counterText = string.Empty;
-		// Only the first test bounds the index. The German text needs jobsDE to be at least as
-		// long as jobs.
-		if (indexToRead < jobs.Length && jobs.Length >= indexToRead) {
+		// The German text needs jobsDE to be at least as long as jobs.
+		if (indexToRead < jobs.Length && indexToRead >= 0) {
 
 			if (LocalizationScript.LANGUAGE == 0) {
 				statusText.text = string.Empty + jobs [indexToRead].Replace ("\\n", "\n");
@@ -214,13 +213,16 @@ public class DisplayInZentrale : MonoBehaviour {
 		}
 
 		for (int i = 0; i < levelUnlocks.Length; i++) {
+			oldLevelUnlocked = i -1;
 			if (levelUnlocks [i] > savedRobots) {
 				break;
 			}
 			if(i%2==0){
 				indexToRead ++;
 			}
-			oldLevelUnlocked = i;
+		}
+		if(savedRobots >= ROBOTS_TO_REACH_LAST_LEVEL){
+			indexToRead++;
 		}
 		return indexToRead;
 	}

@@ -31,6 +31,7 @@ public class LevelStatisticsScript : MonoBehaviour
 	/// </summary>
 	void OnLevelWasLoaded(int level){
 		survivedRobots = 0;
+		aliceSurvived = bobSurvived = clarcSurvived = dennisSurvived = ernestSurvived = 0;
 		robotsTakenCareOf = 0;
 		noRobotSaved = false;
 		neutralLamp.SetActive (true);
@@ -108,9 +109,8 @@ public class LevelStatisticsScript : MonoBehaviour
 
 		}
 
-		// Counted before the duplicate check below, so a repeated report with status 2 inflates
-		// the survivor count.
-		if (status == 2) {
+		// Only a robot's first report counts, as in the check below.
+		if (status == 2 && scoreRobots [nameIndex] == 0) {
 			survivedRobots++;
 			Debug.Log (survivedRobots+ " survivedRobots");
 		} 

@@ -113,14 +113,14 @@ public class RobotmovementScript : MonoBehaviour {
         }
 
         RobocounterScript robocounter = trigger.gameObject.GetComponent<RobocounterScript>();
-        // Each robot passing the visualizer lowers the count of robots still out by one.
-        robocounter.decrease();
 
 			// move the child to the layer 0
 			// Layer 8 belongs to the actual spawned robots
 			if (this.gameObject.layer == 8) {
 				// Layer 8 is the freshly spawned state set by SpawningScript. Moving both the
 				// parent and all its children to layer 0 means this happens only once per robot.
+				// Each robot lowers the count of robots still out by one, on its first pass.
+				robocounter.decrease();
 				changeLayer (transform, 0);
 				changeLayer (transform.parent, 0);
 			}

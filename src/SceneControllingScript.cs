@@ -32,6 +32,8 @@ public class SceneControllingScript : MonoBehaviour {
 		 * Restarts the game
 		 * */
 		if (Input.GetKeyDown(Restart) ){
+			// timeScale persists across scene loads, so normal speed is restored before restarting.
+			Time.timeScale = 1.0f;
 			Application.LoadLevel (Application.loadedLevel);
 		}
 		// Opens the leave dialog and freezes time; resuming is left to that dialog.

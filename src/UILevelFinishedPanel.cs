@@ -17,6 +17,7 @@ public class UILevelFinishedPanel : MonoBehaviour {
 		// On a loss the key reloads the current scene; otherwise it leaves for the certificate or
 		// the lobby.
 		if (Input.GetKeyDown(key)) {
+			Time.timeScale = 1;
 			if(losePanel){
 				Application.LoadLevel(Application.loadedLevel);
 			}else{

@@ -56,8 +56,10 @@ public class ControlTests : EngineTest
         Assert.Equal(1f, Time.timeScale);
         Press(KeyCode.M);
         Assert.True(leave.activeSelf);
+        Press(KeyCode.P);
         Press(KeyCode.R);
         Assert.True(leave == null);
+        Assert.Equal(1f, Time.timeScale);
         leave = Find<SceneControllingScript>("Controls").leaveGameObject;
         Assert.False(leave.activeSelf);
         Press(KeyCode.Escape);
@@ -90,8 +92,10 @@ public class ControlTests : EngineTest
         Load("1_AllTogetherNow");
         GameObject before = GameObject.Find("Panel");
         lost = false;
+        Time.timeScale = 0;
         Press(KeyCode.Return);
         Assert.Equal("1_AllTogetherNow", ActiveScene);
+        Assert.Equal(1f, Time.timeScale);
         Assert.True(before == null);
         Assert.NotNull(GameObject.Find("Music"));
         Engine.PlayFrames(1);

@@ -79,6 +79,10 @@ public class OfficeTests : EngineTest
         Assert.Equal("36 Roboter\ngerettet", Display.savedRobotsText.text);
         Assert.Equal("Vizepräsident", Display.statusText.text);
         Assert.True(Display.unlockedThings[9].activeSelf);
+        PlayerPrefs.SetInt("1_0", 0);
+        Display.levelUnlocks = new int[0];
+        Display.updateScoreText(0);
+        Assert.Equal("Vizepräsident", Display.statusText.text);
     }
 
     [Fact]

@@ -69,6 +69,24 @@ public class RuleTests : EngineTest
     }
 
     [Fact]
+    public void LevelStatisticsKeepEachRobotsFirstStatusAndStartEachLevelAfresh()
+    {
+        LoadExampleLevel();
+        LevelStatisticsScript statistics = Find<LevelStatisticsScript>("RobotStatus");
+        UnityEngine.Object.DontDestroyOnLoad(statistics.gameObject);
+        statistics.setNumberOfRobots(5);
+        foreach (string robot in ExampleLevel.Robots) statistics.updateRobot(robot + "(Clone)", 2);
+        PlayerPrefs.DeleteAll();
+        LoadExampleLevel();
+        statistics.setNumberOfRobots(2);
+        statistics.updateRobot("Alice(Clone)", 2);
+        statistics.updateRobot("Alice(Clone)", 2);
+        statistics.updateRobot("Bob(Clone)", 1);
+        Assert.Equal(1, PlayerPrefs.GetInt("1_1"));
+        Assert.Equal(0, PlayerPrefs.GetInt("1_1DennisStatus"));
+    }
+
+    [Fact]
     public void LevelScoreKeepsTheBestUnlessNoRobotHasToSurvive()
     {
         LoadExampleLevel();
