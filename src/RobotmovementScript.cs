@@ -56,7 +56,7 @@ public class RobotmovementScript : MonoBehaviour {
         GameObject button = trigger.gameObject;
         if (button.GetComponent<SoundScript> () != null) {
           soundScript = button.GetComponent<SoundScript> ();
-          int indexToPlay = (int)UnityEngine.Random.Range (0, soundScript.clips.Length);
+          int indexToPlay = UnityEngine.Random.Range (0, soundScript.clips.Length);
           soundScript.playSound (indexToPlay);
         }
         if (button.GetComponent<ButtonScript>() != null) {
@@ -107,7 +107,7 @@ public class RobotmovementScript : MonoBehaviour {
         if (visualizer.GetComponent<SoundScript> () != null) {
 
           soundScript = visualizer.GetComponent<SoundScript> ();
-          int indexToPlay = (int)UnityEngine.Random.Range (0, soundScript.clips.Length);
+          int indexToPlay = UnityEngine.Random.Range (0, soundScript.clips.Length);
 
           soundScript.playSound (indexToPlay);
         }
@@ -134,7 +134,7 @@ public class RobotmovementScript : MonoBehaviour {
         if (teleporter.GetComponent<SoundScript> () != null) {
 
           soundScript = teleporter.GetComponent<SoundScript> ();
-          int indexToPlay = (int)UnityEngine.Random.Range (0, soundScript.clips.Length);
+          int indexToPlay = UnityEngine.Random.Range (0, soundScript.clips.Length);
 
           soundScript.playSound (indexToPlay);
         }
@@ -180,7 +180,7 @@ public class RobotmovementScript : MonoBehaviour {
           (int)transform.parent.localEulerAngles.y > 15){
           transform.parent.localEulerAngles = new Vector3(transform.parent.localEulerAngles.x, transform.parent.localEulerAngles.y + rotateSpeed, transform.parent.localEulerAngles.z);
         }
-        else {transform.parent.localEulerAngles = new Vector3 (transform.parent.localEulerAngles.x, (float) 0, transform.parent.localEulerAngles.z);}
+        else {transform.parent.localEulerAngles = new Vector3 (transform.parent.localEulerAngles.x, 0, transform.parent.localEulerAngles.z);}
           
         // The constraints are cleared and then set again so movement is locked to the axis the
         // robot is not walking along, and all rotation is frozen.
@@ -193,7 +193,7 @@ public class RobotmovementScript : MonoBehaviour {
           (int)transform.parent.localEulerAngles.y > 105){
           transform.parent.localEulerAngles = new Vector3(transform.parent.localEulerAngles.x, transform.parent.localEulerAngles.y + rotateSpeed, transform.parent.localEulerAngles.z);
         }
-        else {transform.parent.localEulerAngles = new Vector3 (transform.parent.localEulerAngles.x, (float) 90, transform.parent.localEulerAngles.z);}
+        else {transform.parent.localEulerAngles = new Vector3 (transform.parent.localEulerAngles.x, 90, transform.parent.localEulerAngles.z);}
           
         transform.parent.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
         transform.parent.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationX;
@@ -205,7 +205,7 @@ public class RobotmovementScript : MonoBehaviour {
           (int)transform.parent.localEulerAngles.y > 195){
           transform.parent.localEulerAngles = new Vector3(transform.parent.localEulerAngles.x, transform.parent.localEulerAngles.y + rotateSpeed, transform.parent.localEulerAngles.z);
         }
-        else {transform.parent.localEulerAngles = new Vector3 (transform.parent.localEulerAngles.x, (float) 180, transform.parent.localEulerAngles.z);}
+        else {transform.parent.localEulerAngles = new Vector3 (transform.parent.localEulerAngles.x, 180, transform.parent.localEulerAngles.z);}
           
         transform.parent.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
         transform.parent.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationX;
@@ -216,7 +216,7 @@ public class RobotmovementScript : MonoBehaviour {
         (int)transform.parent.localEulerAngles.y > 285){
         transform.parent.localEulerAngles = new Vector3(transform.parent.localEulerAngles.x, transform.parent.localEulerAngles.y + rotateSpeed, transform.parent.localEulerAngles.z);
       }
-      else {transform.parent.localEulerAngles = new Vector3 (transform.parent.localEulerAngles.x, (float) 270, transform.parent.localEulerAngles.z);}
+      else {transform.parent.localEulerAngles = new Vector3 (transform.parent.localEulerAngles.x, 270, transform.parent.localEulerAngles.z);}
         
       transform.parent.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
       transform.parent.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationX;

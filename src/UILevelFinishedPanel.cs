@@ -23,7 +23,7 @@ public class UILevelFinishedPanel : MonoBehaviour {
 			}else{
 				// Removes the music object carried between consecutive levels, so it does not play
 				// on in the next scene.
-				ConsecutiveLevelMusicScript consecutiveLevelMusic = GameObject.Find("Music").GetComponent<ConsecutiveLevelMusicScript>() as ConsecutiveLevelMusicScript;
+				ConsecutiveLevelMusicScript consecutiveLevelMusic = GameObject.Find("Music").GetComponent<ConsecutiveLevelMusicScript>();
 				if(consecutiveLevelMusic != null)
 					consecutiveLevelMusic.DestroyThis();
 

@@ -20,7 +20,7 @@ public class UIQuitgameScript : MonoBehaviour {
 			if(isMainMenue){
 				Application.Quit();
 			}else{
-				ConsecutiveLevelMusicScript consecutiveLevelMusic = GameObject.Find("Music").GetComponent<ConsecutiveLevelMusicScript>() as ConsecutiveLevelMusicScript;
+				ConsecutiveLevelMusicScript consecutiveLevelMusic = GameObject.Find("Music").GetComponent<ConsecutiveLevelMusicScript>();
 				if(consecutiveLevelMusic != null)
 					consecutiveLevelMusic.DestroyThis();
 

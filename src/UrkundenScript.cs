@@ -13,7 +13,7 @@ public class UrkundenScript : MonoBehaviour {
 		text = gameObject.GetComponent<TextMesh>();
 
 		// Show nr of destroyed robots on urkunde
-		text.text = ((int)PlayerPrefs.GetInt("DeadRobots")) + outOfOrder[LocalizationScript.LANGUAGE];
+		text.text = PlayerPrefs.GetInt("DeadRobots") + outOfOrder[LocalizationScript.LANGUAGE];
 	}
 	
 	// Update is called once per frame
