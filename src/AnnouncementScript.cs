@@ -64,7 +64,6 @@ public class AnnouncementScript : MonoBehaviour
     {
         if (useAnnouncements)
         {
-            int totalPrisoners = PlayerPrefs.GetInt("totalSavedRobots");
             string sceneName = SceneManager.GetActiveScene().name;
             switch (sceneName)
             {

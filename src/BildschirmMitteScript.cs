@@ -176,8 +176,7 @@ public class BildschirmMitteScript : MonoBehaviour
         }
         Debug.Log("currentScene " + currentScene);
 
-        string cs = currentScene;
-        string[] scenes = cs.Split('_');
+        string[] scenes = currentScene.Split('_');
 
         hideScreenItems();
 
@@ -238,14 +237,13 @@ public class BildschirmMitteScript : MonoBehaviour
         {
             currentScene = SceneManager.GetActiveScene().name;
         }
-        string cs = currentScene;
         // With a null name, two empty parts still give scenes[0] to test, and it falls into the
         // normal-level branch.
         string[] scenes = new string[2] { string.Empty, string.Empty };
 
-        if (cs != null)
+        if (currentScene != null)
         {
-            scenes = cs.Split('_');
+            scenes = currentScene.Split('_');
         }
        
        screenCation.text = "Death Trap Inc";

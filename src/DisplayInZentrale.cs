@@ -179,7 +179,6 @@ public class DisplayInZentrale : MonoBehaviour {
 			//no more unlocks
 			nextLevelText.text = allUnlocked [LocalizationScript.LANGUAGE];
 		}
-		string counterText = string.Empty;
 		// The German text needs jobsDE to be at least as long as jobs.
 		if (indexToRead < jobs.Length && indexToRead >= 0) {
 

@@ -31,9 +31,8 @@ public class DoorSetUpScript : MonoBehaviour {
     void Start () {
         // The interaction light is shown only while idiotenmodus is on.
         interactionLight.enabled = idiotenmodus;
-        int colorIndex = 0;
         // leverColor 0 and 1 both give colour slot 0.
-        colorIndex = interactScript.leverColor - 1;
+        int colorIndex = interactScript.leverColor - 1;
 
         if (colorIndex == -1)
         {

@@ -55,7 +55,7 @@ public class RoboCollisionEventScript : MonoBehaviour {
           transform.parent.gameObject.name == "Clark(Clone)" ||
           transform.parent.gameObject.name == "Dennis(Clone)") {
         GameObject toFindFinish = GameObject.Find("Finish");
-        finishScript = toFindFinish.gameObject.GetComponent<FinishScript>();
+        finishScript = toFindFinish.GetComponent<FinishScript>();
         finishScript.IncreaseDead(transform.parent.gameObject.name);
       }
 

@@ -36,7 +36,7 @@ public class StatisticUeberTor : MonoBehaviour {
 			gateCollider.enabled = true;
 			neededRobotsText.gameObject.SetActive (false);
 			if (visualAccess != null) {
-				visualAccess.gameObject.SetActive (false);
+				visualAccess.SetActive (false);
 			}
 			for (int i = 0; i < robotRenderers.Length; i++) {
 				robotRenderers [i].enabled = true;
@@ -70,7 +70,7 @@ public class StatisticUeberTor : MonoBehaviour {
 			}
 			neededRobotsText.gameObject.SetActive (true);
 			if (visualAccess != null) {
-				visualAccess.gameObject.SetActive (true);
+				visualAccess.SetActive (true);
 			}
 			// Shows how many robots are still missing. Example: 12 needed and 9 saved shows 3.
 			neededRobotsText.text = string.Empty + (robotsNeededForAcces-totalRobots);

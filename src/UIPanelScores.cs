@@ -32,9 +32,7 @@ public class UIPanelScores : MonoBehaviour {
 			scoreFlagM = GameObject.Find ("Mitarbeiter des Monats").GetComponent<MeshRenderer> ();
 			scoreFlagM.enabled = false;
 
-			int level = 0;
-
-			level = i;
+			int level = i;
 
 			if(scoreData.finishedLevel[level] == false){
 				// Counts finished levels seen so far, so the first unfinished level stays visible
