@@ -170,10 +170,10 @@ public class AnnouncementScript : MonoBehaviour
             source.playOnAwake = false;
             bool playInThisLevel = false;
             randomOn = false;
-            int totalprisoners = 0;
+            int totalSavedRobots = 0;
             if (PlayerPrefs.HasKey("totalSavedRobots"))
             {
-                totalprisoners = PlayerPrefs.GetInt("totalSavedRobots");
+                totalSavedRobots = PlayerPrefs.GetInt("totalSavedRobots");
             }
             float promotionTimer = 0;
 
@@ -183,7 +183,7 @@ public class AnnouncementScript : MonoBehaviour
             for (int i = 1; i < unlocks.Length; i++)
             {
                 int unlockCount = unlocks[i];
-                if (totalprisoners >= unlockCount)
+                if (totalSavedRobots >= unlockCount)
                 {
                     int j = i - 1;
                     // If several thresholds are newly reached, all are marked as played, but only

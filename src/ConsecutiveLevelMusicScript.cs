@@ -11,12 +11,12 @@ public class ConsecutiveLevelMusicScript : MonoBehaviour
         // First we check if there are any other instances conflicting
         if (_instance != null)
         {
-            AudioSource audio1 = _instance.gameObject.GetComponent<AudioSource>();
-            AudioSource audio2 = this.gameObject.GetComponent<AudioSource>();
+            AudioSource existingAudio = _instance.gameObject.GetComponent<AudioSource>();
+            AudioSource newAudio = this.gameObject.GetComponent<AudioSource>();
             // If either object lacks an AudioSource, neither is destroyed and both persist.
-            if(audio1!=null && audio2!=null)
+            if(existingAudio!=null && newAudio!=null)
             { 
-                if (audio1.clip == audio2.clip)
+                if (existingAudio.clip == newAudio.clip)
                 {
                     //if that is the case, we destroy this new instance
                     DestroyThis();
