@@ -182,7 +182,7 @@ public class DisplayInZentrale : MonoBehaviour {
 		// The German text needs jobsDE to be at least as long as jobs.
 		if (indexToRead < jobs.Length && indexToRead >= 0) {
 
-			if (LocalizationScript.LANGUAGE == 0) {
+			if (LocalizationScript.LANGUAGE == (int)LocalizationScript.Language.EN) {
 				statusText.text = string.Empty + jobs [indexToRead].Replace ("\\n", "\n");
 			} else {
 				statusText.text = string.Empty + jobsDE [indexToRead].Replace ("\\n", "\n");

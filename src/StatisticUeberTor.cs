@@ -91,7 +91,7 @@ public class StatisticUeberTor : MonoBehaviour {
 		int totalRobots = 0;
 		for (int i = 1; i < 4; i++) {
 		//count untill last finished level
-			for (int j = 0; j < 0+9; j++) {
+			for (int j = 0; j < 9; j++) {
 				//check wheather level is played or not
 				if (PlayerPrefs.HasKey (i + "_" + j)) {
 					//count up total score
